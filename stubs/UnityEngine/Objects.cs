@@ -10,11 +10,11 @@ namespace UnityEngine
 	{
 		public string name;
 
-		public static Object Instantiate(Object original) => Copy((GameObject)original, null);
+		public static Object Instantiate(Object original) => DeepCopy((GameObject)original, null);
 
 		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
 		{
-			GameObject copy = Copy((GameObject)original, null);
+			GameObject copy = DeepCopy((GameObject)original, null);
 			copy.transform.position = position;
 			copy.transform.rotation = rotation;
 			return copy;
@@ -24,7 +24,7 @@ namespace UnityEngine
 		public static void Destroy(Object obj) => Scene.Destroy(obj);
 
 		// A deep copy, live in the scene; each component is copied field by field.
-		static GameObject Copy(GameObject original, Transform parent)
+		static GameObject DeepCopy(GameObject original, Transform parent)
 		{
 			var copy = new GameObject(parent == null ? original.name + "(Clone)" : original.name) { tag = original.tag };
 			copy.transform.parent = parent;
@@ -40,7 +40,7 @@ namespace UnityEngine
 				copy.components.Add(k);
 			}
 			foreach (Transform child in original.transform)
-				Copy(child.gameObject, copy.transform);
+				DeepCopy(child.gameObject, copy.transform);
 			return copy;
 		}
 	}
