@@ -104,18 +104,16 @@ public static class Play
 			colourTrail.myMusicState = (Trail.MusicState)(i + 1);
 		}
 
-		var s1 = Asset("Cam1", "Cam1").AddComponent<CameraShift1>();
+		var s1 = CameraAsset("Cam1").AddComponent<CameraShift1>();
 		s1.startborder = 552; s1.farborder = s1.farinit = 732; s1.endborder = 1104;
-		var s2 = Asset("Cam2", "Cam2").AddComponent<CameraShift2>();
+		var s2 = CameraAsset("Cam2").AddComponent<CameraShift2>();
 		s2.startborder = 1104; s2.farborder = 1284; s2.borderline = 135; s2.endborder = 1470;
-		var s3a = Asset("Cam3", "Cam3").AddComponent<CameraShift3a>();
+		var s3a = CameraAsset("Cam3").AddComponent<CameraShift3a>();
 		s3a.startborder = 1470; s3a.endborder = 1650;
-		var s3b = Asset("Cam4", "Cam4").AddComponent<CameraShift3b>();
+		var s3b = CameraAsset("Cam4").AddComponent<CameraShift3b>();
 		s3b.startborder = 1650; s3b.endborder = 1830;
-		var s4 = Asset("Cam5", "Cam5").AddComponent<CameraShift4>();
+		var s4 = CameraAsset("Cam5").AddComponent<CameraShift4>();
 		s4.startborder = 1830; s4.farborder = 2030; s4.endborder = 2630;
-		foreach (string path in new[] { "Cam1", "Cam2", "Cam3", "Cam4", "Cam5" })
-			((GameObject)Resources.Load(path)).AddComponent<Camera>();
 	}
 
 	static GameObject Child(GameObject parent, string name)
@@ -130,6 +128,13 @@ public static class Play
 		var asset = new GameObject(name);
 		Resources.Register(path, asset);
 		return asset;
+	}
+
+	static GameObject CameraAsset(string name)
+	{
+		var cam = Asset(name, name);
+		cam.AddComponent<Camera>();
+		return cam;
 	}
 
 	/// <summary>Frame and time; the ball's place, controls and trail; the stems heard; the cameras; the GUI texts.</summary>

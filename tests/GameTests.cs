@@ -210,11 +210,7 @@ public class GameTests : IDisposable
 	[Fact]
 	public void TitleCardComes75SecondsAfterTheEndOrTheHKey()
 	{
-		while (!CameraWith<CameraShift4>())
-		{
-			Ball.transform.position += new Vector3(4, 0, 0);
-			Scene.Step();
-		}
+		Carry(1830);
 		string[] card = CardAfter75(Time.realtimeSinceStartup - Time.deltaTime);
 
 		AlertText.clear();
