@@ -29,9 +29,9 @@ public class CameraController {
 		// start + 800, which matches endborder.
 		farborder = startborder + 200 * (1.0f/me.camera.rect.height);
 		endborder = startborder + 800 ;
-		// Three quarters of the current width. The camera only starts widening once the player
+		// Three quarters across the current view. The camera only starts widening once the player
 		// passes this point.
-		borderline = 3 * (farborder - startborder) / 4;		//Border I gotta cross
+		borderline = 3 * (farborder - startborder) / 4 + startborder;		//Border I gotta cross
 		threshold = borderline;
 		
 		me.transform.position = new Vector3((farborder + startborder)/2, 0, -100);

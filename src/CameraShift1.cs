@@ -37,7 +37,7 @@ public class CameraShift1 : MonoBehaviour {
 		if(first){
 			// Worked out on the first Update rather than in Start, so values set after spawning
 			// are used.
-			borderline = 3 * (farborder - startborder) / 4;		
+			borderline = 3 * (farborder - startborder) / 4 + startborder;		
 			threshold = borderline;
 			first = false;
 		}

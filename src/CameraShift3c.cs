@@ -30,7 +30,7 @@ public class CameraShift3c : MonoBehaviour {
 		if(first){
 			// Sets its threshold from the Inspector borders on the first frame. Like the other
 			// views, it holds the player at 3/4 of the view width.
-			borderline = 3 * (farborder - startborder) / 4;		
+			borderline = 3 * (farborder - startborder) / 4 + startborder;		
 			threshold = borderline;
 			first = false;
 		}

@@ -30,7 +30,7 @@ public class CameraShift4 : MonoBehaviour {
 		if(first){
 			// Computed on the first Update so Inspector values are used. The view then keeps the
 			// player at 3/4 of its width.
-			borderline = 3 * (farborder - startborder) / 4;		
+			borderline = 3 * (farborder - startborder) / 4 + startborder;		
 			threshold = borderline;
 			first = false;
 		}

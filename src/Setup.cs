@@ -207,7 +207,7 @@ public class Setup : MonoBehaviour {
 		float x = template.transform.localScale.x;
 		float y = template.transform.localScale.y;
 		if (template.transform.rotation.z != 0) {
-			cam.transform.rotation = new Quaternion(0,0,1,template.transform.rotation.z);
+			cam.transform.rotation = template.transform.rotation;
 			float temp = x;
 			x = y;
 			y = temp;

@@ -189,6 +189,8 @@ public class GameTests : IDisposable
 		GameObject main = GameObject.FindGameObjectWithTag("MainCamera");
 		Carry(552);
 		Assert.True(CameraWith<CameraShift1>());
+		Carry(600);
+		Assert.Equal(732, Scene.Objects.Select(o => o.GetComponent<CameraShift1>()).First(c => c != null).farborder);
 		Assert.Null(main.GetComponent<CameraShift0>());
 		Assert.Equal(new Rect(.256f, .008f, .736f, .24f), main.camera.rect);
 		Carry(1104);
@@ -205,6 +207,7 @@ public class GameTests : IDisposable
 		Input.Hold(KeyCode.D);
 		Steps(2);
 		Assert.InRange(Ball.rigidbody.velocity.x, 9f, 10f);
+		Assert.Equal(2030, Scene.Objects.Select(o => o.GetComponent<CameraShift4>()).First(c => c != null).farborder);
 	}
 
 	[Fact]
