@@ -102,7 +102,7 @@ public class Setup : MonoBehaviour {
 									// it are white.
 									if(distance > 552)
 										w.renderer.material.color = Color.white;
-									if(distance > 1004 && distance < 1830){
+									if(distance > 1004 && distance < totalLength){
 										minMove = 20;
 										maxMove = 25; //Notes closer together
 									}
@@ -122,7 +122,7 @@ public class Setup : MonoBehaviour {
 				cb.transform.parent = prefabs.transform;
 				// Between 1004 and 1830 the step after an orb is only 2 to 6, so orbs come in
 				// tight clusters.
-				if(distance > 1004 && distance < 1830){
+				if(distance > 1004 && distance < totalLength){
 					minMove = 2;
 					maxMove = 6; //Notes for the second time closer together
 				}
@@ -135,8 +135,8 @@ public class Setup : MonoBehaviour {
 		}
 		
 		// Past the course end, 500 orbs are scattered over the area x 1830 to 3486, y -90 to 1008.
-		float minX = 1830;
-		float maxX = 1830+ 1656;
+		float minX = totalLength;
+		float maxX = totalLength + 1656;
 		float minY = -90;
 		float maxY = 1008;
 		for(int i = 0; i < 500; i++){
