@@ -52,17 +52,14 @@ public class CameraController {
 					me.transform.position = new Vector3((farborder + startborder)/2, 0, -100);
 					// The viewport height shrinks as the width grows, so the world-to-screen scale
 					// stays about the same.
-					Rect newRect = new Rect(me.rect.x, me.rect.y, 1f, 200/(farborder - startborder));
-
-					me.rect = newRect;
+					me.rect = new Rect(me.rect.x, me.rect.y, 1f, 200/(farborder - startborder));
 				}	
 
 			}
 			else{
 				farborder = endborder;
 				me.transform.position = new Vector3((startborder + endborder)/2, 0, -100);
-				Rect newRect = new Rect(me.rect.x, me.rect.y, 1f, .25f);
-				me.rect = newRect;
+				me.rect = new Rect(me.rect.x, me.rect.y, 1f, .25f);
 			}
 	}
 

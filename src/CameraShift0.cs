@@ -48,8 +48,7 @@ public class CameraShift0 : MonoBehaviour {
 					float frameXScale = 1f - frameXPos - .008f;
 					// The height is scaled so 180 world units fit the frame's width.
 					float frameYScale = frameXScale*180/(farborder - startborder);
-					Rect newRect = new Rect(frameXPos, .008f,  frameXScale, frameYScale);
-					me.rect = newRect;
+					me.rect = new Rect(frameXPos, .008f,  frameXScale, frameYScale);
 				}	
 
 			}
@@ -58,8 +57,7 @@ public class CameraShift0 : MonoBehaviour {
 				transform.position = new Vector3((startborder + endborder)/2, 0, -100);
 				// Final frame: the left edge is at 0.256 with a 0.008 margin, which matches the
 				// formula above at endborder.
-				Rect newRect = new Rect(.256f, .008f, .736f, .24f);
-				me.rect = newRect;
+				me.rect = new Rect(.256f, .008f, .736f, .24f);
 				if(player.transform.position.x > endborder){						//At End of Cam0
 					Instantiate(nextCamera, new Vector3(672.326f, 0, -100), Quaternion.identity);	//Create next Camera
 					// Only this script component is removed; the Camera and GameObject stay.

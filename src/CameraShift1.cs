@@ -59,16 +59,14 @@ public class CameraShift1 : MonoBehaviour {
 					// Places the frame at the top with a 0.008 margin. Its final rect, (0.256,
 					// 0.752, 0.736, 0.24), matches this formula.
 					frameYPos = (1f - frameYScale - .008f);
-					Rect newRect = new Rect(frameXPos, frameYPos, frameXScale, frameYScale);
-					me.rect = newRect;
+					me.rect = new Rect(frameXPos, frameYPos, frameXScale, frameYScale);
 				}	
 
 			}
 			else{
 				farborder = endborder;
 				transform.position = new Vector3((startborder + endborder)/2, 0, -100);
-				Rect newRect = new Rect(.256f, .752f, .736f, .24f);
-				me.rect = newRect;
+				me.rect = new Rect(.256f, .752f, .736f, .24f);
 				if(player.transform.position.x > endborder){						//At End of Cam1
 					// The next camera is rotated 90° around the view axis.
 					Instantiate(nextCamera, new Vector3(1148.634f, 0, -100), Quaternion.AngleAxis(90, new Vector3(0, 0, 1)));	//Create next Camera

@@ -47,8 +47,7 @@ public class CameraShift2 : MonoBehaviour {
 					float frameXPos = 1 - frameWidth - .008f;
 					// orthographicSize goes from 0 at startborder to 180 at endborder.
 					float frameTall = 180*(farborder - startborder)/(endborder - startborder);
-					Rect newRect = new Rect(frameXPos, .256f,  frameWidth, .488f);
-					me.rect = newRect;
+					me.rect = new Rect(frameXPos, .256f,  frameWidth, .488f);
 					me.orthographicSize = frameTall;
 				}	
 
@@ -57,8 +56,7 @@ public class CameraShift2 : MonoBehaviour {
 				farborder = endborder;
 				transform.position = new Vector3((startborder + endborder)/2, 0, -100);
 				// Final frame: a narrow strip at the right, with its edge at 1 - 0.24 - 0.008.
-				Rect newRect = new Rect(.752f, .256f, .24f, .488f);
-				me.rect = newRect;
+				me.rect = new Rect(.752f, .256f, .24f, .488f);
 				if(player.transform.position.x > endborder){						//At End of Cam2
 					Instantiate(nextCamera, new Vector3(1560, 0, -100), Quaternion.AngleAxis(-90, new Vector3(0, 0, 1)));	//Create next Camera
 					Destroy(this);

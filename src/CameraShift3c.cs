@@ -45,8 +45,7 @@ public class CameraShift3c : MonoBehaviour {
 					
 					transform.position = new Vector3((farborder + startborder)/2, 0, -100);
 					// The height follows 200 / width, so the final 0.25 means a width of 800.
-					Rect newRect = new Rect(me.rect.x, me.rect.y, 1f, 200/(farborder - startborder));
-					me.rect = newRect;
+					me.rect = new Rect(me.rect.x, me.rect.y, 1f, 200/(farborder - startborder));
 				}	
 
 			}
@@ -54,8 +53,7 @@ public class CameraShift3c : MonoBehaviour {
 				// This camera has no next one to spawn, so it stays at endborder.
 				farborder = endborder;
 				transform.position = new Vector3((startborder + endborder)/2, 0, -100);
-				Rect newRect = new Rect(me.rect.x, me.rect.y, 1f, .25f);
-				me.rect = newRect;
+				me.rect = new Rect(me.rect.x, me.rect.y, 1f, .25f);
 				}
 	}
 }

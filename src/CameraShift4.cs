@@ -45,16 +45,14 @@ public class CameraShift4 : MonoBehaviour {
 					
 					transform.position = new Vector3((farborder + startborder)/2, 0, -100);
 					// Height = 200 / width in world units. At the end it snaps to 0.25.
-					Rect newRect = new Rect(me.rect.x, me.rect.y, 1f, 200/(farborder - startborder));
-					me.rect = newRect;
+					me.rect = new Rect(me.rect.x, me.rect.y, 1f, 200/(farborder - startborder));
 				}	
 
 			}
 			else{
 				farborder = endborder;
 				transform.position = new Vector3((startborder + endborder)/2, 0, -100);
-				Rect newRect = new Rect(me.rect.x, me.rect.y, 1f, .25f);
-				me.rect = newRect;
+				me.rect = new Rect(me.rect.x, me.rect.y, 1f, .25f);
 				}
 	}
 }
