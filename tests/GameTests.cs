@@ -51,7 +51,8 @@ public class GameTests : IDisposable
 		}
 	}
 
-	static bool CameraWith<T>() where T : MonoBehaviour => Scene.Objects.Any(o => o.camera != null && o.GetComponent<T>() != null);
+	static T CameraScript<T>() where T : MonoBehaviour => Scene.Objects.Where(o => o.camera != null).Select(o => o.GetComponent<T>()).FirstOrDefault(c => c != null);
+	static bool CameraWith<T>() where T : MonoBehaviour => CameraScript<T>() != null;
 
 	// Course items with no other collider near them, so the ball set there touches only that.
 	static T[] Alone<T>() where T : Component => Course.Select(t => t.GetComponent<T>()).Where(c => c != null
@@ -190,7 +191,7 @@ public class GameTests : IDisposable
 		Carry(552);
 		Assert.True(CameraWith<CameraShift1>());
 		Carry(600);
-		Assert.Equal(732, Scene.Objects.Select(o => o.GetComponent<CameraShift1>()).First(c => c != null).farborder);
+		Assert.Equal(732, CameraScript<CameraShift1>().farborder);
 		Assert.Null(main.GetComponent<CameraShift0>());
 		Assert.Equal(new Rect(.256f, .008f, .736f, .24f), main.camera.rect);
 		Carry(1104);
@@ -207,7 +208,7 @@ public class GameTests : IDisposable
 		Input.Hold(KeyCode.D);
 		Steps(2);
 		Assert.InRange(Ball.rigidbody.velocity.x, 9f, 10f);
-		Assert.Equal(2030, Scene.Objects.Select(o => o.GetComponent<CameraShift4>()).First(c => c != null).farborder);
+		Assert.Equal(2030, CameraScript<CameraShift4>().farborder);
 	}
 
 	[Fact]
